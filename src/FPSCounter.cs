@@ -18,11 +18,6 @@ public class FPSCounter : MonoBehaviour {
 	void Update ()
 	{
 	    timeleft -= Time.deltaTime;
-	    // Each frame's instantaneous rate is summed, so accum divided by frames is the average
-	    // rate over the interval.
-	    accum += Time.timeScale / Time.deltaTime;
-	    ++frames;
-	
 	    // The counters are reset when the interval ends, so the label shows a running average
 	    // within the current half-second window.
 	    if( timeleft <= 0.0 )
@@ -31,6 +26,11 @@ public class FPSCounter : MonoBehaviour {
 	        accum = 0.0f;
 	        frames = 0;
 	    }
+	
+	    // Each frame's instantaneous rate is summed, so accum divided by frames is the average
+	    // rate over the interval.
+	    accum += Time.timeScale / Time.deltaTime;
+	    ++frames;
 	}
 	
 	void OnGUI ()

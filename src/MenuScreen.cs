@@ -103,8 +103,9 @@ public class MenuScreen : MonoBehaviour
 
     private void onNextButtonPressed(object _cmd)
     {
-        // Scrolling stops once the last visible slot would pass the end of the texture array.
-        if (mEffectPosition + mEffectsImageButton.Length < textureButtonArray.Length)
+        // Scrolling stops once the last visible slot would pass the end of the texture array;
+        // with ads off every slot shows an effect, so that is one step earlier, as in OnGUI.
+        if (mEffectPosition + mEffectsImageButton.Length < textureButtonArray.Length - (SparkWrapper.isAdEnabled ? 0 : 1))
         {
             mEffectPosition++;
             updateEffectsImageButton();
@@ -194,8 +195,7 @@ public class MenuScreen : MonoBehaviour
             adjustIndex = 0;
         }
 
-        // Matches onNextButtonPressed, except that the arrow also hides one step earlier when ads
-        // are off.
+        // Matches onNextButtonPressed: the arrow hides one step earlier when ads are off.
         if (totalShow < (totalEffects - adjustIndex))
         {
             mIButtonNext.draw();

@@ -28,6 +28,9 @@ public abstract class Fixture
 		ZaltevikGameManager.NB_STAR_TAKEN = 0;
 		ZaltevikGameManager.gameState = ZaltevikGameManager.GAME_STATE.NONE;
 		ZaltevikPauseManager.isPaused = false;
+		// the wrappers look up the Java side on their first call, in the mode of that moment
+		SetStatic(typeof(zaltevik.ZaltevikWrapper), "instance", null);
+		SetStatic(typeof(SparkWrapper), "instance", null);
 		// a release within 0.1 s of the last accepted one is ignored by every image button
 		EngineHost.Frame(0.2f);
 		Device.Start(_scene);
