@@ -15,6 +15,8 @@ namespace zaltevik
 		private Vector2 start;
 		private Vector2 end;
 		private OnFinished cbOnFinished;
+		// set once a value at the end of the duration has been handed out
+		private bool endReached;
 		
 		protected Interpolator(float _duration, Vector2 _start, Vector2 _end, OnFinished _cbOnFinished)
 		{
@@ -36,11 +38,13 @@ namespace zaltevik
 		}
 		
 		/// <summary>
-		/// True once the duration has passed; the callback runs the first time this is seen.
+		/// True once the duration has passed and the end value has been read, so that a loop
+		/// reading a value each frame until this is true ends on the end value. The callback runs
+		/// the first time this is seen.
 		/// </summary>
 		public bool isFinished()
 		{
-			if(getStep() < 1)
+			if(!endReached)
 				return false;
 			if(cbOnFinished != null) {
 				OnFinished cb = cbOnFinished;
@@ -52,12 +56,14 @@ namespace zaltevik
 		
 		public float getValueAsFloat()
 		{
-			return start.x + (end.x - start.x) * getProgress(getStep());
+			return getValueAsVector2().x;
 		}
 		
 		public Vector2 getValueAsVector2()
 		{
-			float progress = getProgress(getStep());
+			float step = getStep();
+			endReached = endReached || step >= 1;
+			float progress = getProgress(step);
 			return new Vector2(start.x + (end.x - start.x) * progress, start.y + (end.y - start.y) * progress);
 		}
 	}
