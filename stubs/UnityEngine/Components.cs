@@ -74,16 +74,13 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool loop;
+
+		// Nothing is heard here; the object stands for the sound while it exists.
 		public bool isPlaying { get; private set; }
 
 		public void Play()
 		{
 			isPlaying = true;
-		}
-
-		public void Stop()
-		{
-			isPlaying = false;
 		}
 	}
 
