@@ -41,17 +41,6 @@ public abstract class Fixture
 		_type.GetField(_field, BindingFlags.Static | BindingFlags.NonPublic | BindingFlags.Public).SetValue(null, _value);
 	}
 
-	protected static T Private<T>(object _target, string _field)
-	{
-		for(System.Type type = _target.GetType(); type != null; type = type.BaseType)
-		{
-			FieldInfo field = type.GetField(_field, BindingFlags.Instance | BindingFlags.NonPublic | BindingFlags.Public | BindingFlags.DeclaredOnly);
-			if(field != null)
-				return (T)field.GetValue(_target);
-		}
-		throw new System.MissingFieldException(_field);
-	}
-
 	// a tap followed by enough time for the next one to count
 	protected static void Tap(float _x, float _y)
 	{
