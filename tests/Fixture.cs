@@ -67,6 +67,11 @@ public abstract class Fixture
 		return lines;
 	}
 
+	protected static int Count(List<string> _list, string _item)
+	{
+		return _list.FindAll(delegate(string item) { return item == _item; }).Count;
+	}
+
 	protected static T Find<T>() where T : Component
 	{
 		return (T)Object.FindObjectOfType(typeof(T));

@@ -33,11 +33,6 @@ public class LevelTests : Fixture
 		Device.Frame();
 	}
 
-	private static int Count(List<string> _list, string _item)
-	{
-		return _list.FindAll(delegate(string item) { return item == _item; }).Count;
-	}
-
 	// the win popup's stars, each hidden, fading or shown
 	private static List<string> PopupStars()
 	{

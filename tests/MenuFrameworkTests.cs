@@ -12,11 +12,6 @@ public class MenuFrameworkTests : Fixture
 		return ZaltevikGUIMenu.instance.getCurrentScreen();
 	}
 
-	private static int Count(List<string> _list, string _item)
-	{
-		return _list.FindAll(delegate(string item) { return item == _item; }).Count;
-	}
-
 	// the menu's back button (worlds and levels) and the slide that follows
 	private static void TapBack()
 	{
