@@ -57,9 +57,10 @@ public class SparkWrapper
 
         // Find static field instance
         System.IntPtr fldIdSparkHomeActivity = AndroidJNI.GetStaticFieldID(mSparkHomeActivity, "mCurrentSparkHomeActivity", "Lcom/prilaro/spark/SparkHomeActivity;");
-        // Reads the activity instance the Java side keeps in a static field; if that field is null
-        // at this point, every later call targets null.
-        mSparkHomeActivityInstance = AndroidJNI.GetStaticObjectField(mSparkHomeActivity, fldIdSparkHomeActivity);
+        // Reads the activity instance the Java side keeps in a static field, kept as a global
+        // reference so it outlives this frame; if that field is null at this point, every later
+        // call targets null.
+        mSparkHomeActivityInstance = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(mSparkHomeActivity, fldIdSparkHomeActivity));
     }
 
     /// <summary>
@@ -85,6 +86,7 @@ public class SparkWrapper
         // Creates a Java string as a local reference to pass as the item ID.
         args[0].l = AndroidJNI.NewStringUTF(_itemID);
         AndroidJNI.CallVoidMethod(mSparkHomeActivityInstance, mStartIAPDialogID, args);
+        AndroidJNI.DeleteLocalRef(args[0].l);
     }
 
     #endregion
@@ -134,6 +136,9 @@ public class SparkWrapper
         args[3].l = (System.IntPtr)val;
 
         AndroidJNI.CallVoidMethod(mSparkHomeActivityInstance, mTrackEventID, args);
+        AndroidJNI.DeleteLocalRef(args[0].l);
+        AndroidJNI.DeleteLocalRef(args[1].l);
+        AndroidJNI.DeleteLocalRef(args[2].l);
     }
 
     #endregion

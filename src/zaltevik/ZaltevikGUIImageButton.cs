@@ -37,6 +37,7 @@ namespace zaltevik
 		/// inside, and it controls the pressed look.
 		/// </summary>
 		private bool isTouched;
+		private int fingerId; // the finger whose touch last set isPressed: only it moves or releases the button
 		//////// CALLBACK /////
 		public delegate void buttonPressedCB(object _command);
 		protected buttonPressedCB OnButtonPressedCB;	
@@ -220,14 +221,14 @@ namespace zaltevik
 				for(int i = 0 ; i < Input.touchCount ; i++)
 				{
 					if(Input.touches[i].phase == TouchPhase.Began) {
-						simulateButtonClick(Input.GetTouch(i).position);
+						simulateButtonClick(Input.GetTouch(i).position, Input.GetTouch(i).fingerId);
 					}	
 					
-					else if(Input.touches[i].phase == TouchPhase.Ended) {
+					else if(Input.touches[i].phase == TouchPhase.Ended && Input.touches[i].fingerId == fingerId) {
 						simulateButtonRelease(Input.GetTouch(i).position);
 					}
 					
-					else if(Input.touches[i].phase == TouchPhase.Moved) {
+					else if(Input.touches[i].phase == TouchPhase.Moved && Input.touches[i].fingerId == fingerId) {
 						simulateButtonMove(Input.GetTouch(i).position);
 					}
 				}
@@ -235,10 +236,13 @@ namespace zaltevik
 		}
 			
 		
-		private void simulateButtonClick(Vector2 position)
+		private void simulateButtonClick(Vector2 position, int _fingerId)
 		{
 			// Only a touch that begins inside can later fire the button. Sliding in from outside
-			// never does.
+			// never does. Another finger beginning outside leaves the pressing finger's touch alone.
+			if(isPressed && _fingerId != fingerId && !isTouchInRect(position))
+				return;
+			fingerId = _fingerId;
 			isPressed = isTouchInRect(position) ? true : false;
 			simulateButtonMove(position);
 		}

@@ -131,6 +131,9 @@ namespace zaltevik{
 		
 		public void setTextureArray(Texture2D[] _textures) {
 			textures = _textures;
+			// a shorter array starts again at its first frame
+			if(textures == null || cpt >= textures.Length)
+				cpt = 0;
 		}
 		
 		public void setLapsTime(float _lapsTime) {
@@ -158,9 +161,8 @@ namespace zaltevik{
 			if(Time.realtimeSinceStartup - time > lapsTime){
 				time = Time.realtimeSinceStartup;
 				cpt++;
-				// Wraps back to the first frame. A null textures array throws here, and after
-				// setTextureArray gives a shorter array, the index can already be beyond its end.
-				if(cpt == textures.Length)
+				// Wraps back to the first frame; with no frames it stays there.
+				if(textures == null || cpt >= textures.Length)
 					cpt = 0;
 			}
 		}

@@ -166,9 +166,9 @@ namespace zaltevik
             //static instance of the activity
             IntPtr androidActivityObjectInstatance = AndroidJNI.GetStaticFieldID(activityClass, "mCurrentCalnelixUnityPlayerActivity", "Lcom/prilaro/android/library/activity/CalnelixUnityPlayerActivity;");
 
-            // Read once and kept; if the activity sets its static field later or replaces it, this
-            // handle is not refreshed.
-            mCalnelixUnityPlayerActivityInstance = AndroidJNI.GetStaticObjectField(activityClass, androidActivityObjectInstatance);
+            // Read once and kept as a global reference, so it outlives this frame; if the activity
+            // sets its static field later or replaces it, this handle is not refreshed.
+            mCalnelixUnityPlayerActivityInstance = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(activityClass, androidActivityObjectInstatance));
 
             // Ad size codes come from the banner library class so the C# side never hard-codes
             // them.
@@ -338,6 +338,8 @@ namespace zaltevik
             options[3].l = AndroidJNI.NewStringUTF(msg);
 
             AndroidJNI.CallVoidMethod(mCalnelixUnityPlayerActivityInstance, mShareFacebookMethodID, options);
+            foreach(jvalue option in options)
+                AndroidJNI.DeleteLocalRef(option.l);
         }
 
         public void shareOnTwitter(string msg)
@@ -351,6 +353,7 @@ namespace zaltevik
             options[0].l = AndroidJNI.NewStringUTF(msg);
 			
 			AndroidJNI.CallVoidMethod(mCalnelixUnityPlayerActivityInstance, mShareTwitterMethodID, options);
+			AndroidJNI.DeleteLocalRef(options[0].l);
         }
 
         // function :disable banner by social and rate pop up
@@ -379,6 +382,8 @@ namespace zaltevik
             options[4].l = AndroidJNI.NewStringUTF(msgTwitter);
 
             AndroidJNI.CallVoidMethod(mCalnelixUnityPlayerActivityInstance, mShowPopupDisableBannerID, options);
+            foreach(jvalue option in options)
+                AndroidJNI.DeleteLocalRef(option.l);
 
 
         }
@@ -429,6 +434,9 @@ namespace zaltevik
             options[3].l = new IntPtr(val);
 			
             AndroidJNI.CallVoidMethod(mCalnelixUnityPlayerActivityInstance, mTrackEventID, options);
+            AndroidJNI.DeleteLocalRef(options[0].l);
+            AndroidJNI.DeleteLocalRef(options[1].l);
+            AndroidJNI.DeleteLocalRef(options[2].l);
         }
 
         /// <summary>
@@ -636,6 +644,7 @@ namespace zaltevik
 			options[0].l = AndroidJNI.NewStringUTF(_applicationPackage);
 			
 			AndroidJNI.CallVoidMethod(mCalnelixUnityPlayerActivityInstance, mSearchMarketForApplicationID, options);		
+			AndroidJNI.DeleteLocalRef(options[0].l);
 		}
 		
 		public bool isBannerRemoved()

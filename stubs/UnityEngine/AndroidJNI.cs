@@ -51,6 +51,11 @@ namespace UnityEngine
 			return handle;
 		}
 
+		// References here never lapse: a global reference is the same handle, and a deleted
+		// string is no longer shown as its text.
+		public static IntPtr NewGlobalRef(IntPtr _object) { return _object; }
+		public static void DeleteLocalRef(IntPtr _object) { strings.Remove(_object); }
+
 		public static void CallVoidMethod(IntPtr _object, IntPtr _methodID, jvalue[] _args) { Call(_methodID, _args, 0); }
 		public static string CallStringMethod(IntPtr _object, IntPtr _methodID, jvalue[] _args) { return Call(_methodID, _args, ""); }
 		public static bool CallBooleanMethod(IntPtr _object, IntPtr _methodID, jvalue[] _args) { return Call(_methodID, _args, false); }

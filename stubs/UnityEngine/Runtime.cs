@@ -13,6 +13,7 @@ namespace UnityEngine
 	{
 		public TouchPhase phase;
 		public Vector2 position;
+		public int fingerId;
 
 		public Touch(TouchPhase _phase, Vector2 _position) { phase = _phase; position = _position; }
 	}
