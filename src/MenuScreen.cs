@@ -68,7 +68,7 @@ public class MenuScreen : MonoBehaviour
             tPanel = new ZaltevikGUIPanel(mEffectsPanel, tRect[i]);
             // Slot i shows texture i - 1 because slot 0 is the remove-ads button; the command is
             // the slot index.
-            mEffectsImageButton[i] = new ZaltevikGUIImageButton(tPanel, Vector2.zero, new Vector2(1.45f, 1.26f), textureButtonArray[i - 1], textureButtonPressedArray[i - 1], onEffectButtonPressed, (int)i);
+            mEffectsImageButton[i] = new ZaltevikGUIImageButton(tPanel, Vector2.zero, new Vector2(1.45f, 1.26f), textureButtonArray[i - 1], textureButtonPressedArray[i - 1], onEffectButtonPressed, i);
             mEffectsImageButton[i].setTouchableRect(0.25f, 0.2f, 0.5f, 0.65f);
         }
 

@@ -58,7 +58,7 @@ public class ZaltevikStarScript : MonoBehaviour {
 	
 	IEnumerator Start () {
 		if(!renderer.material.HasProperty("_Color")){
-			ZaltevikUtil.showLog("Your stars should have the shader Transparent/Diffuse", 1);	
+			ZaltevikUtil.showLog("Your stars should have the shader Transparent/Diffuse", ZaltevikUtil.LOG_LEVEL.WARNING);	
 		}
 		currentStarSound = 1;
 		
@@ -135,7 +135,7 @@ public class ZaltevikStarScript : MonoBehaviour {
 				currentStarSound ++;
 			}
 			
-			((ZaltevikGameManager)ZaltevikGameManager.instance).GetComponent<ZaltevikGameGUIManager>().StartUpdateStarTexture();
+			ZaltevikGameManager.instance.GetComponent<ZaltevikGameGUIManager>().StartUpdateStarTexture();
 			
 			ZaltevikGameManager.NB_STAR_TAKEN ++;
 			hasStarBeenUsed = true;

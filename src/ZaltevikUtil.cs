@@ -16,12 +16,6 @@ public class ZaltevikUtil
 		showLog(_message, LOG_LEVEL.NORMAL);
 	}
 	
-	// the level as a number: 0 normal, 1 warning, 2 error
-	public static void showLog(string _message, int _logLevel)
-	{
-		showLog(_message, (LOG_LEVEL)_logLevel);
-	}
-	
 	public static void showLog(string _message, LOG_LEVEL _logLevel)
 	{
 		if(!displayLogs)
