@@ -5,7 +5,7 @@ public class SparkWrapper
 {
     static private SparkWrapper instance;
     /// <summary>
-    /// Never assigned in the code shown.
+    /// Never assigned.
     /// </summary>
     static public int ANDROID_AD_CENTER;
 

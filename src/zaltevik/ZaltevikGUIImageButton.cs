@@ -15,7 +15,7 @@ namespace zaltevik
 		private object command;  //command send by the parameter callback
 		
 		// ===================
-		// === SCALE ION =====
+		// === SCALE OPTION ==
 		// ===================
 		private Rect initialTouchRect; // The zero initial posistion is the top left screen position
 		/// <summary>

@@ -10,7 +10,7 @@ namespace zaltevik
 	public abstract class ZaltevikGUIWidget
 	{		
 		// ===================
-		// === SCALE ION =====
+		// === SCALE OPTION ==
 		// ===================		
 		public Rect rect; // where the other elements will be drawn
 		/// <summary>
@@ -52,7 +52,7 @@ namespace zaltevik
 		{
 			// A null panel makes the widget relative to the whole screen. A non-null panel also
 			// registers this widget as one of its children.
-			if(_panel != null) { // if the widget need to be attached to a panel (if the user don't want this oion he need to give null
+			if(_panel != null) { // if the widget need to be attached to a panel (if the user don't want this option he need to give null
 				width = _panel.rect.width;
 				height = _panel.rect.height;
 						

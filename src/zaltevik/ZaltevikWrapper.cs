@@ -164,11 +164,11 @@ namespace zaltevik
 			mSearchMarketForApplicationID = AndroidJNI.GetMethodID(activityClass, "searchMarketForApplication","(Ljava/lang/String;)V");
 
             //static instance of the activity
-            IntPtr androidActivityObjectInstatance = AndroidJNI.GetStaticFieldID(activityClass, "mCurrentCalnelixUnityPlayerActivity", "Lcom/prilaro/android/library/activity/CalnelixUnityPlayerActivity;");
+            IntPtr activityInstanceFieldID = AndroidJNI.GetStaticFieldID(activityClass, "mCurrentCalnelixUnityPlayerActivity", "Lcom/prilaro/android/library/activity/CalnelixUnityPlayerActivity;");
 
             // Read once and kept as a global reference, so it outlives this frame; if the activity
             // sets its static field later or replaces it, this handle is not refreshed.
-            mCalnelixUnityPlayerActivityInstance = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(activityClass, androidActivityObjectInstatance));
+            mCalnelixUnityPlayerActivityInstance = AndroidJNI.NewGlobalRef(AndroidJNI.GetStaticObjectField(activityClass, activityInstanceFieldID));
 
             // Ad size codes come from the banner library class so the C# side never hard-codes
             // them.
